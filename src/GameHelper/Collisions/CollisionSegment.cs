@@ -1,0 +1,47 @@
+using System.Windows;
+using GameHelper.Model;
+
+namespace GameHelper.Collisions
+{
+    /// <summary>
+    /// 線分当たり判定クラス
+    /// </summary>
+    public class CollisionSegment : Collision
+    {
+        public double length; //片側の長さ
+        public double width;
+        public double Radian; //傾き
+        public CollisionSegment(Object owner)
+            : base(owner)
+        {
+        }
+
+        /// <summary>
+        /// 両終点座標を返す
+        /// </summary>
+        public void GetEdgePoints(out Point startPoint, out Point endPoint)
+        {
+            // With no owner, the segment is centred on the origin.
+            Point basePoint = new Point(0, 0);
+            if (Owner != null)
+            {
+                basePoint = Owner.position;
+            }
+            startPoint = new Point();
+            endPoint = new Point();
+
+            // Unit direction of the segment, with Radian in radians.
+            double x = System.Math.Cos(Radian);
+            double y = System.Math.Sin(Radian);
+
+            // length is the full length, split evenly around the base point. Length 10 with Radian
+            // 0 at (5, 5) gives (10, 5) and (0, 5).
+            double length = this.length / 2;
+
+            startPoint.X = basePoint.X + x * length;
+            startPoint.Y = basePoint.Y + y * length;
+            endPoint.X = basePoint.X - x * length;
+            endPoint.Y = basePoint.Y - y * length;
+        }
+    }
+}
