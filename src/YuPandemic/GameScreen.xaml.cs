@@ -194,7 +194,7 @@ namespace YuPandemic
                     yu.X = random.Next(yukkuriInitializeSpan) + x * yukkuriInitializeSpan;
                     yu.Y = random.Next(yukkuriInitializeSpan) + y * yukkuriInitializeSpan;
                     int type = random.Next(2);
-                    yu.race = type == 0 ? Race.reimu : Race.marisa; 
+                    yu.race = type == 0 ? Race.Reimu : Race.Marisa; 
                     YuPandemic.Sprite.Characters.Yukkuri usc = new Sprite.Characters.Yukkuri(yu);
                     InstancesYukkuri.Add(yu);
                     AddCharacter(usc);
@@ -211,7 +211,7 @@ namespace YuPandemic
                 yu.X = 25 + (index - illnessNum / 2);
                 yu.Y = 25 + (index - illnessNum / 2);
                 int type = random.Next(2);
-                yu.race = type == 0 ? Race.reimu : Race.marisa;
+                yu.race = type == 0 ? Race.Reimu : Race.Marisa;
                 Sprite.Characters.Yukkuri usc = new Sprite.Characters.Yukkuri(yu);
                 InstancesYukkuri.Add(yu);
                 AddCharacter(usc);
@@ -330,7 +330,7 @@ namespace YuPandemic
                                     // Sick ones only count toward the infection on this cell.
                                     if (yu.Age >= 20)
                                     {
-                                        if (yu.race == Race.reimu) Renimu++;
+                                        if (yu.race == Race.Reimu) Renimu++;
                                         else Marisa++;
                                     }
                                     numKid++;
@@ -376,7 +376,7 @@ namespace YuPandemic
                                     yu.X = x;
                                     yu.Y = y;
                                     int type = random.Next(2);
-                                    yu.race = type == 0 ? Race.reimu : Race.marisa;
+                                    yu.race = type == 0 ? Race.Reimu : Race.Marisa;
                                     Sprite.Characters.Yukkuri usc = new Sprite.Characters.Yukkuri(yu);
                                     InstancesYukkuri.Add(yu);
                                     // The baby joins this cell's list only after the counting
@@ -448,6 +448,7 @@ namespace YuPandemic
             dyu.position.X = yu.X * 60d;
             dyu.position.Y = yu.Y * 60d;
             YuPandemic.Sprite.Effects.DeadYukkuri usc = new YuPandemic.Sprite.Effects.DeadYukkuri(dyu);
+            InstancesEffect.Add(dyu);
             AddEffect(usc);
             Play(GameScreen.SETYPE.Yukkuridekinaiyo);
         }

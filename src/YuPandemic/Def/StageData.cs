@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml;
-using YuPandemic.Model.Tool;
 using YuPandemic.Model.Characters;
 
 namespace YuPandemic.Def

@@ -1,4 +1,3 @@
-using YuPandemic.Model.Tool;
 using GameHelper;
 using GameHelper.Collisions;
 using System.Windows;

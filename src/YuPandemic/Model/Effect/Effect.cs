@@ -1,5 +1,3 @@
-using YuPandemic.Model.Tool;
-
 namespace YuPandemic.Model.Effect
 {
     public class Effect : BaseObject

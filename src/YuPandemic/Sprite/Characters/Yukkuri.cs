@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using YuPandemic.Model.Characters;
-using YuPandemic.Model.Tool;
 using System.Windows.Media;
 
 
@@ -24,7 +23,7 @@ namespace YuPandemic.Sprite.Characters
 
         public void SetProperty(Model.Characters.Yukkuri yu)
         {
-            if (yu.race == Race.A)
+            if (yu.race == Race.Marisa)
             {
                 this.ImageReimu.Visibility = Visibility.Collapsed;
                 this.ImageMarisa.Visibility = Visibility.Visible;

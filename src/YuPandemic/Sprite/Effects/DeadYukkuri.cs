@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
 using YuPandemic.Model.Characters;
-using YuPandemic.Model.Tool;
 
 namespace YuPandemic.Sprite.Effects
 {
@@ -19,13 +18,15 @@ namespace YuPandemic.Sprite.Effects
         public DeadYukkuri(Model.Effect.Effect ef)
         {
             InitializeComponent();
+            // Links the effect model to this sprite.
+            ef.usercontrol = this;
             var bullet = (Model.Effect.DeadYukkuri)ef;
 
-            // Only Race.A shows the Marisa image. Every other race falls through to the Reimu
+            // Only Race.Marisa shows the Marisa image. Every other race falls through to the Reimu
             // image.
             switch (bullet.race)
             {
-                case Model.Characters.Race.A:
+                case Model.Characters.Race.Marisa:
                     imageMarisa.Visibility = Visibility.Visible;
                     imageReimu.Visibility = Visibility.Collapsed;
                     break;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
 using YuPandemic.Model.Characters;
-using YuPandemic.Model.Tool;
 
 namespace YuPandemic.Sprite.Effects
 {
