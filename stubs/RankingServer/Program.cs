@@ -1,7 +1,9 @@
 // A plain stand-in for the game's online ranking server, which can't be had here. It keeps the
 // posted entries in memory while it runs and speaks the XML that GameHelper.Ranking sends: a POST
 // of <entry><name/><score/></entry> adds an entry, and every call is answered with
-// <ranking><entry>...</entry></ranking>, highest score first.
+// <ranking><entry>...</entry></ranking>, highest score first. A GET of /clientaccesspolicy.xml,
+// which the Silverlight plug-in asks for before its first call to another origin, gets a policy
+// that grants every domain.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,16 +64,37 @@ namespace RankingServer
             }
         }
 
+        private const string AccessPolicy =
+            "<access-policy><cross-domain-access><policy><allow-from http-request-headers=\"*\"><domain uri=\"*\"/></allow-from>" +
+            "<grant-to><resource path=\"/\" include-subpaths=\"true\"/></grant-to></policy></cross-domain-access></access-policy>";
+
         private void Answer(HttpListenerContext context)
         {
+            if (context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath == "/clientaccesspolicy.xml")
+            {
+                Write(context, 200, "text/xml", AccessPolicy);
+                return;
+            }
             string refusal = null;
             if (context.Request.HttpMethod == "POST")
             {
                 refusal = Add(context.Request);
             }
-            byte[] bytes = Encoding.UTF8.GetBytes(refusal ?? RankingXml());
-            context.Response.StatusCode = refusal == null ? 200 : 400;
-            context.Response.ContentType = refusal == null ? "text/xml; charset=utf-8" : "text/plain; charset=utf-8";
+            if (refusal == null)
+            {
+                Write(context, 200, "text/xml; charset=utf-8", RankingXml());
+            }
+            else
+            {
+                Write(context, 400, "text/plain; charset=utf-8", refusal);
+            }
+        }
+
+        private static void Write(HttpListenerContext context, int status, string contentType, string text)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
+            context.Response.StatusCode = status;
+            context.Response.ContentType = contentType;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
         }
