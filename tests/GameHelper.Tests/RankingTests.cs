@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -36,7 +37,7 @@ namespace GameHelper.Tests
         /// Makes one call and returns the args of the first event it raises, or null when none
         /// comes within the wait.
         /// </summary>
-        private EventArgs Call(Action<Ranking> call, int waitMilliseconds = 10000)
+        private EventArgs Call(Action<Ranking> call)
         {
             // Without a synchronization context, WebClient raises its events on the thread pool
             // rather than through the test runner's own queue.
@@ -48,7 +49,7 @@ namespace GameHelper.Tests
             ranking.RankingError += (sender, e) => { raised = e; done.Set(); };
             ranking.RankingReceive += (sender, e) => { raised = e; done.Set(); };
             call(ranking);
-            done.WaitOne(waitMilliseconds);
+            done.WaitOne(10000);
             return raised;
         }
 
@@ -76,11 +77,46 @@ namespace GameHelper.Tests
                 Assert.Empty(Assert.IsType<RankingReceiveEventArgs>(Call(r => r.GetScore())).data);
         }
 
+        /// <summary>
+        /// Queues what is posted to it until the test thread runs it, as Silverlight's UI thread
+        /// does with WebClient's replies.
+        /// </summary>
+        private class QueuedContext : SynchronizationContext
+        {
+            public readonly BlockingCollection<Action> Posted = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                Posted.Add(() => d(state));
+            }
+        }
+
         [Fact]
         public void CancelledCallRaisesNothing()
         {
             StartServer();
-            Assert.Null(Call(r => { r.GetScore(); r.Cancel(); }, 2000));
+            Ranking.ServerAddress = "http://localhost:" + port + "/ranking";
+            SynchronizationContext previous = SynchronizationContext.Current;
+            QueuedContext context = new QueuedContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            EventArgs raised = null;
+            try
+            {
+                Ranking ranking = new Ranking();
+                ranking.RankingError += (sender, e) => raised = e;
+                ranking.RankingReceive += (sender, e) => raised = e;
+                ranking.GetScore();
+                ranking.Cancel();
+                DateTime end = DateTime.Now.AddSeconds(2);
+                Action posted;
+                while (context.Posted.TryTake(out posted, Math.Max(0, (int)(end - DateTime.Now).TotalMilliseconds)))
+                    posted();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+            Assert.Null(raised);
         }
     }
 }
