@@ -565,9 +565,9 @@ namespace YuPandemic
                     gameOver.Score = score;
                     uint scored = (uint)score;
                     // The high score is kept as text with thousands separators, e.g. "60,000".
-                    // AllowThousands parses it, and N0 with the invariant culture writes it back
-                    // in the same form.
-                    uint highScored = uint.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands);
+                    // AllowThousands parses it with the invariant culture, and N0 with the
+                    // invariant culture writes it back in the same form.
+                    uint highScored = uint.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
                     if (scored > highScored)
                     {
                         HighScore._highestScore = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
@@ -682,7 +682,7 @@ namespace YuPandemic
             }
 
             // No more than 4 copies of one sound play at once. The count goes back down in
-            // me_MediaEnded when a copy finishes.
+            // me_MediaEnded when a copy finishes or fails.
             if (PlayFlag[(int)type] > 3)
                 return;
             PlayFlag[(int)type]++;
@@ -701,6 +701,7 @@ namespace YuPandemic
 
         private void me_MediaFailed(object sender, ExceptionRoutedEventArgs e)
         {
+            me_MediaEnded(sender, e);
         }
 
         private void me_MediaEnded(object sender, RoutedEventArgs e)

@@ -96,13 +96,16 @@ namespace GameHelper.Tests
         }
 
         [Fact]
-        public void SegmentWidthWidensItAndItsOwnerMovesIt()
+        public void SegmentWidthWidensItAndItsOwnerAndOffsetMoveIt()
         {
             CollisionSegment segment = Segment(At(20, 0), 10, Math.PI / 2);
             CollisionCircle circle = Circle(At(24, 0), 3);
             Assert.False(CollisionHelper.IsHit(circle, segment));
             segment.width = 1;
             Assert.True(CollisionHelper.IsHit(circle, segment));
+            // Its own offset moves it on from the owner's position, to x = 30.
+            segment.position = new Point(10, 0);
+            Assert.False(CollisionHelper.IsHit(circle, segment));
         }
 
         [Fact]

@@ -21,11 +21,12 @@ namespace GameHelper.Collisions
         /// </summary>
         public void GetEdgePoints(out Point startPoint, out Point endPoint)
         {
-            // With no owner, the segment is centred on the origin.
-            Point basePoint = new Point(0, 0);
+            // The segment is centred on its position, measured from the owner's position, or
+            // from the origin when there is no owner.
+            Point basePoint = position;
             if (Owner != null)
             {
-                basePoint = Owner.position;
+                basePoint = new Point(Owner.position.X + position.X, Owner.position.Y + position.Y);
             }
             startPoint = new Point();
             endPoint = new Point();
