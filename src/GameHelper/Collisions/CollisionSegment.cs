@@ -8,7 +8,7 @@ namespace GameHelper.Collisions
     /// </summary>
     public class CollisionSegment : Collision
     {
-        public double length; //片側の長さ
+        public double length; //全体の長さ
         public double width;
         public double Radian; //傾き
         public CollisionSegment(Object owner)
@@ -37,12 +37,12 @@ namespace GameHelper.Collisions
 
             // length is the full length, split evenly around the base point. Length 10 with Radian
             // 0 at (5, 5) gives (10, 5) and (0, 5).
-            double length = this.length / 2;
+            double halfLength = length / 2;
 
-            startPoint.X = basePoint.X + x * length;
-            startPoint.Y = basePoint.Y + y * length;
-            endPoint.X = basePoint.X - x * length;
-            endPoint.Y = basePoint.Y - y * length;
+            startPoint.X = basePoint.X + x * halfLength;
+            startPoint.Y = basePoint.Y + y * halfLength;
+            endPoint.X = basePoint.X - x * halfLength;
+            endPoint.Y = basePoint.Y - y * halfLength;
         }
     }
 }
