@@ -160,14 +160,14 @@ namespace YuPandemic
 
             // InstanceBG is indexed [column, row] and covers the 50 x 40 view with 60-pixel tiles.
             // Only the tile types change later, never their positions.
-            for (int x = 0; x < viewHeight; x++)
+            for (int y = 0; y < viewHeight; y++)
             {
-                for (int y = 0; y < StageWidth; y++)
+                for (int x = 0; x < StageWidth; x++)
                 {
                     BG bg = new BG();
-                    bg.position.X = y * 60;
-                    bg.position.Y = x * 60;
-                    InstanceBG[y, x] = bg;
+                    bg.position.X = x * 60;
+                    bg.position.Y = y * 60;
+                    InstanceBG[x, y] = bg;
                     Sprite.Background.BG view = new Sprite.Background.BG(bg);
                     AddBackground(view);
                 }
@@ -243,7 +243,7 @@ namespace YuPandemic
             status = Status.Start;
         }
 
-        private void ToBeGamimg()
+        private void ToBeGaming()
         {
             substatus = 0;
             status = Status.Gaming;
@@ -283,13 +283,13 @@ namespace YuPandemic
                 foreach (Yukkuri yu in InstancesYukkuri)
                 {
                     bool yuFlag = false;
-                    int yuType;
+                    int yuWay;
                     // The draw repeats until it picks a move that stays on the board. Case 0 means
                     // staying put and always succeeds, so the loop ends even in a corner.
                     do
                     {
-                        yuType = random.Next(5);
-                        switch (yuType)
+                        yuWay = random.Next(5);
+                        switch (yuWay)
                         {
                             case 0: yuFlag = true; break;
                             case 1: if (yu.Y != 0) { yu.Y--; yuFlag = true; } break;
@@ -298,9 +298,9 @@ namespace YuPandemic
                             case 4: if (yu.X != StageWidth - 1) { yu.X++; yuFlag = true; } break;
                         }
                     } while (!yuFlag);
-                    // yuType is cast straight to YuWay, so the YuWay order must match the cases 0
+                    // yuWay is cast straight to YuWay, so the YuWay order must match the cases 0
                     // to 4 above.
-                    yu.way = (Yukkuri.YuWay)yuType;
+                    yu.way = (Yukkuri.YuWay)yuWay;
                     // Each creature goes into exactly one cell list after it moves. The lists were
                     // rebuilt just above, so nothing from the last step is left in them.
                     yukkuriMatrix[yu.X, yu.Y].Add(yu);
@@ -317,7 +317,7 @@ namespace YuPandemic
                         if (yukkuriMatrix[x, y].Count > 1)
                         {
                             //大人ゆっくり（しゅしょうりょ/おぜうりょ）数
-                            int Renimu = 0;
+                            int Reimu = 0;
                             int Marisa = 0;
                             int illness = 0;
                             //誕生可能数（しゅしょうりょ/おぜうりょ）数
@@ -330,7 +330,7 @@ namespace YuPandemic
                                     // Sick ones only count toward the infection on this cell.
                                     if (yu.Age >= 20)
                                     {
-                                        if (yu.race == Race.Reimu) Renimu++;
+                                        if (yu.race == Race.Reimu) Reimu++;
                                         else Marisa++;
                                     }
                                     numKid++;
@@ -348,15 +348,15 @@ namespace YuPandemic
                                 // step, because illness was counted before this loop.
                                 if (illness > 0 && yu.illness == 0)
                                 {
-                                    int testIness = random.Next(1000);
+                                    int testIllness = random.Next(1000);
                                     // probabilityContagion is out of 1000 and the slider runs from
                                     // 0 to 1000. For example 100 gives a 10% chance per healthy
                                     // neighbour, and 1000 always infects.
-                                    if (testIness < probabilityContagion)
+                                    if (testIllness < probabilityContagion)
                                     {
                                         // A new infection lasts 160 to 359. The seeded cases start
                                         // at 600.
-                                        yu.illness = random.Next(200) + 160; ;
+                                        yu.illness = random.Next(200) + 160;
                                         score += scoreContagion;
                                         this.numIll++;
                                     }
@@ -365,7 +365,7 @@ namespace YuPandemic
                             // Each reimu/marisa pair is one breeding chance, so 3 reimu and 5
                             // marisa give 3 rolls. Each roll succeeds when it is below
                             // probabilityKids, i.e. 7 in 100.
-                            int createBabyNum = Renimu < Marisa ? Renimu : Marisa;
+                            int createBabyNum = Reimu < Marisa ? Reimu : Marisa;
                             for (int index = 0; index < createBabyNum; index++)
                             {
                                 int test = random.Next(100);
@@ -587,7 +587,7 @@ namespace YuPandemic
                 substatus++;
                 if (substatus == 60)
                 {
-                    ToBeGamimg();
+                    ToBeGaming();
                 }
 
             }
@@ -683,9 +683,9 @@ namespace YuPandemic
 
             // No more than 4 copies of one sound play at once. The count goes back down in
             // me_MediaEnded when a copy finishes or fails.
-            if (PlayFlag[(int)type] > 3)
+            if (PlayCount[(int)type] > 3)
                 return;
-            PlayFlag[(int)type]++;
+            PlayCount[(int)type]++;
 
             MediaElement me_hit = new MediaElement();
             // The Tag carries the sound type so me_MediaEnded knows which counter to lower.
@@ -708,11 +708,11 @@ namespace YuPandemic
         {
             MediaElement temp = sender as MediaElement;
             // Removing the finished element keeps LayoutRoot from filling up with spent players.
-            PlayFlag[(int)temp.Tag]--;
+            PlayCount[(int)temp.Tag]--;
             LayoutRoot.Children.Remove(temp);
         }
 
-        private int[] PlayFlag = new int[(int)SETYPE.MAX];
+        private int[] PlayCount = new int[(int)SETYPE.MAX];
 
         private void UserControl_MouseMove(object sender, MouseEventArgs e)
         {
@@ -771,9 +771,9 @@ namespace YuPandemic
                     // score line.
                     using (IsolatedStorageFileStream SaveFileStream = new IsolatedStorageFileStream(_fileName, FileMode.Create, isolatedStorageFile))
                     {
-                        using (StreamWriter Write = new StreamWriter(SaveFileStream))
+                        using (StreamWriter writer = new StreamWriter(SaveFileStream))
                         {
-                            Write.WriteLine(_highestScore);
+                            writer.WriteLine(_highestScore);
                         }
                     }
                 }

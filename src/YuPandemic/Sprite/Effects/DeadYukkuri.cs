@@ -20,11 +20,11 @@ namespace YuPandemic.Sprite.Effects
             InitializeComponent();
             // Links the effect model to this sprite.
             ef.usercontrol = this;
-            var bullet = (Model.Effect.DeadYukkuri)ef;
+            var deadYukkuri = (Model.Effect.DeadYukkuri)ef;
 
             // Only Race.Marisa shows the Marisa image. Every other race falls through to the Reimu
             // image.
-            switch (bullet.race)
+            switch (deadYukkuri.race)
             {
                 case Model.Characters.Race.Marisa:
                     imageMarisa.Visibility = Visibility.Visible;
