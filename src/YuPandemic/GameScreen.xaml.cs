@@ -136,9 +136,9 @@ namespace YuPandemic
             instance = this;
 
             //背景の初期化
-            for (int y = 0; y < 50; y++)
+            for (int y = 0; y < StageHeight; y++)
             {
-                for (int x = 0; x < 50; x++)
+                for (int x = 0; x < StageWidth; x++)
                 {
                     int type = random.Next(3);
                     switch (type)
@@ -165,8 +165,8 @@ namespace YuPandemic
                 for (int x = 0; x < StageWidth; x++)
                 {
                     BG bg = new BG();
-                    bg.position.X = x * 60;
-                    bg.position.Y = y * 60;
+                    bg.position.X = x * SquareW;
+                    bg.position.Y = y * SquareH;
                     InstanceBG[x, y] = bg;
                     Sprite.Background.BG view = new Sprite.Background.BG(bg);
                     AddBackground(view);
@@ -444,9 +444,8 @@ namespace YuPandemic
         {
             DeadYukkuri dyu = new DeadYukkuri();
             dyu.race = yu.race;
-            // Stage cells are 60 pixels wide, the same as SquareW and SquareH.
-            dyu.position.X = yu.X * 60d;
-            dyu.position.Y = yu.Y * 60d;
+            dyu.position.X = yu.X * SquareW;
+            dyu.position.Y = yu.Y * SquareH;
             YuPandemic.Sprite.Effects.DeadYukkuri usc = new YuPandemic.Sprite.Effects.DeadYukkuri(dyu);
             InstancesEffect.Add(dyu);
             AddEffect(usc);
@@ -512,7 +511,7 @@ namespace YuPandemic
                 while (x < StageWidth)
                 {
                     BG bg = InstanceBG[x, y];
-                    if (bodyIndexY < 0 || bodyIndexX < 0 || bodyIndexY >= 50 || bodyIndexX >= 50)
+                    if (bodyIndexY < 0 || bodyIndexX < 0 || bodyIndexY >= StageHeight || bodyIndexX >= StageWidth)
                         bg.Type = BG.ImageType.type0;
                     else
                         bg.Type = background[bodyIndexX, bodyIndexY];
@@ -535,8 +534,8 @@ namespace YuPandemic
             // Characters and effects are laid out in stage pixels, so they shift to line up with
             // the background tiles. The background itself is not moved, because its tile types are
             // rewritten instead.
-            translateTransform.X = -((int)this.ScrollBarH.Value - 25) * 60;//等倍考慮
-            translateTransform.Y = -((int)this.ScrollBarV.Value - 20) * 60;//等倍考慮
+            translateTransform.X = -((int)this.ScrollBarH.Value - 25) * SquareW;//等倍考慮
+            translateTransform.Y = -((int)this.ScrollBarV.Value - 20) * SquareH;//等倍考慮
             EffectCanvas.RenderTransform = translateTransform;
             CharactersCanvas.RenderTransform = translateTransform;
 

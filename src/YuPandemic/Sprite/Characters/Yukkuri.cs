@@ -34,15 +34,15 @@ namespace YuPandemic.Sprite.Characters
                 this.ImageMarisa.Visibility = Visibility.Collapsed;
             }
             // 年齢に合わせたスケーリング
-            if (yu.Age < 60)
+            if (yu.Age < Model.Characters.Yukkuri.AdultAge)
             {
                 // Grows linearly with age, pivoting at the bottom centre. Age 30 gives scale 0.5,
                 // and age 0 gives scale 0, which draws nothing.
                 ScaleTransform st = new ScaleTransform();
                 st.CenterX = this.Width / 2;
                 st.CenterY = this.Height;
-                st.ScaleX = (1.0 / 60) * yu.Age;
-                st.ScaleY = (1.0 / 60) * yu.Age;
+                st.ScaleX = (1.0 / Model.Characters.Yukkuri.AdultAge) * yu.Age;
+                st.ScaleY = (1.0 / Model.Characters.Yukkuri.AdultAge) * yu.Age;
                 this.RenderTransform = st;
             }
             else
@@ -75,26 +75,26 @@ namespace YuPandemic.Sprite.Characters
                 // Moving up, the sprite starts one cell below. At substatus 0 the offset is +60,
                 // and at 9 it is +6.
                 case Model.Characters.Yukkuri.YuWay.UP:
-                    drawPosY = -(substatus * (60.0 / 10));
-                    drawPosY += 60;
+                    drawPosY = -(substatus * (GameScreen.SquareH / 10.0));
+                    drawPosY += GameScreen.SquareH;
                     break;
                 case Model.Characters.Yukkuri.YuWay.DOWN:
-                    drawPosY = (substatus * (60.0 / 10));
-                    drawPosY -= 60;
+                    drawPosY = (substatus * (GameScreen.SquareH / 10.0));
+                    drawPosY -= GameScreen.SquareH;
                     break;
                 case Model.Characters.Yukkuri.YuWay.LEFT:
-                    drawPosX = -(substatus * (60.0 / 10));
-                    drawPosX += 60;
+                    drawPosX = -(substatus * (GameScreen.SquareW / 10.0));
+                    drawPosX += GameScreen.SquareW;
                     break;
                 case Model.Characters.Yukkuri.YuWay.RIGHT:
-                    drawPosX = (substatus * (60.0 / 10));
-                    drawPosX -= 60;
+                    drawPosX = (substatus * (GameScreen.SquareW / 10.0));
+                    drawPosX -= GameScreen.SquareW;
                     break;
             }
 
             // Grid cell to pixels. Cell (2, 3) plus no slide gives left 120, top 180.
-            this.SetValue(Canvas.LeftProperty, yu.X * 60 + drawPosX);
-            this.SetValue(Canvas.TopProperty, yu.Y * 60 + drawPosY);
+            this.SetValue(Canvas.LeftProperty, yu.X * GameScreen.SquareW + drawPosX);
+            this.SetValue(Canvas.TopProperty, yu.Y * GameScreen.SquareH + drawPosY);
         }
 
         private void model_Moved(object sender, System.EventArgs e)
