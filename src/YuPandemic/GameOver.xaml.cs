@@ -18,7 +18,7 @@ namespace YuPandemic
                 // "1,234,567".
                 score = value;
                 // スコアを3桁ずつ「,」追加書式に変える
-                ScoreText.Text = ScoreText.Text = string.Format("{0}", score.ToString("N0", CultureInfo.InvariantCulture));
+                ScoreText.Text = score.ToString("N0", CultureInfo.InvariantCulture);
             }
         }
 

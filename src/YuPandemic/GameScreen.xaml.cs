@@ -25,7 +25,7 @@ namespace YuPandemic
         //============================================================
         #region 変数宣言
 
-        //%f6 = 25%
+        //子ゆっくりが生まれる確率（100分率）
         public const int probabilityKids = 7;
         //感染させた際の加算スコア
         private const int scoreContagion = 10;
@@ -116,12 +116,12 @@ namespace YuPandemic
             int offsetV = 10;
 
             //スクロールバーのマージン
-            ScrollBarH.Minimum = (double)offsetH;
-            ScrollBarV.Minimum = (double)offsetV;
+            ScrollBarH.Minimum = offsetH;
+            ScrollBarV.Minimum = offsetV;
 
             //スクロールバーを中央に移動させるためにmarginで調整
-            ScrollBarH.Maximum = (double)StageWidth + offsetH;
-            ScrollBarV.Maximum = (double)StageHeight + offsetV;
+            ScrollBarH.Maximum = StageWidth + offsetH;
+            ScrollBarV.Maximum = StageHeight + offsetV;
 
             //初期位置（中央）
             ScrollBarH.Value = (ScrollBarH.Maximum + ScrollBarH.Minimum) / 2;
@@ -569,7 +569,7 @@ namespace YuPandemic
                     uint highScored = uint.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
                     if (scored > highScored)
                     {
-                        HighScore._highestScore = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
+                        HighScore._highestScore = score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
                         HighScore.WriteOutHighScore();
                         gameOver.IsNewHighScore = true;
                     }
@@ -592,9 +592,9 @@ namespace YuPandemic
             }
 
             //ビューへ表示
-            TextBlockKillNum.Text = string.Format("{0}", KillNum.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
-            TextBlockContagionNum.Text = string.Format("{0}", numIll.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
-            TextBlockScore.Text = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
+            TextBlockKillNum.Text = KillNum.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
+            TextBlockContagionNum.Text = numIll.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
+            TextBlockScore.Text = score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
             TextBlockTime.Text = string.Format("{0}:{1:00}.{2:00}", time / 6000, (time / 100) % 60, time % 100);
         }
 
